@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using BoletoNet;
-using BoletoNet.Exceptions;
 
 namespace PagamentoNet
 {

@@ -1,0 +1,9 @@
+namespace BoletoNet
+{
+    public class DemonstrativoValoresBoleto
+    {
+        public class GrupoDemonstrativo
+        {
+        }
+    }
+}

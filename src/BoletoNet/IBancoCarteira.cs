@@ -1,0 +1,6 @@
+namespace BoletoNet
+{
+    public interface IBancoCarteira
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BoletoNet
+{
+    public interface IEspecieDocumento
+    {
+        int Codigo { get; set; }
+    }
+}

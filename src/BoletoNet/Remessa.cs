@@ -1,0 +1,6 @@
+namespace BoletoNet
+{
+    public class Remessa
+    {
+    }
+}

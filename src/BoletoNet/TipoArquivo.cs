@@ -1,0 +1,8 @@
+namespace BoletoNet
+{
+    public enum TipoArquivo
+    {
+        CNAB240,
+        CNAB400
+    }
+}
