@@ -69,6 +69,7 @@ namespace PagamentoNet
                 var arquivoRemessa = new StreamWriter(arquivo, Encoding.GetEncoding("ISO-8859-1"));
                 _header = banco.GerarHeaderRemessaPagamento(numeroConvenio, cedente, TipoArquivo.CNAB240, numeroArquivoRemessa);
                 arquivoRemessa.WriteLine(_header);
+                OnLinhaGerada(null, _header, EnumTipodeLinha.HeaderDeArquivo);
 
                 string segmentoCorrente = "";
 
@@ -83,6 +84,7 @@ namespace PagamentoNet
                         {
                             _header = pagamento.Banco.GerarTrailerLoteRemessa(numeroRegistroDetalhe);
                             arquivoRemessa.WriteLine(_header);
+                            OnLinhaGerada(null, _header, EnumTipodeLinha.TraillerDeLote);
 
                             segmentoCorrente = pagamento.Segmento;
                             numeroRegistroDetalhe = 2;
@@ -93,6 +95,7 @@ namespace PagamentoNet
 
                         _header = pagamento.Banco.GerarHeaderLotePagamento(pagamento, numeroRegistroGeral, TipoArquivo.CNAB240);
                         arquivoRemessa.WriteLine(_header);
+                        OnLinhaGerada(null, _header, EnumTipodeLinha.HeaderDeLote);
 
                         segmentoCorrente = pagamento.Segmento;
                         numeroRegistroDetalhe = 1;
@@ -109,6 +112,7 @@ namespace PagamentoNet
                     }
                         
                     arquivoRemessa.WriteLine(_header);
+                    OnLinhaGerada(pagamento, _header, segmentoCorrente == "J" ? EnumTipodeLinha.DetalheSegmentoJ : EnumTipodeLinha.DetalheSegmentoA);
 
                     // Segment J payments get a second detail line with their own sequence number.
                     if (segmentoCorrente == "J")
@@ -118,6 +122,7 @@ namespace PagamentoNet
 
                         _header = pagamento.Banco.GerarDetalheSegmentoRemessaPagamento(pagamento,numeroRegistroDetalhe);
                         arquivoRemessa.WriteLine(_header);
+                        OnLinhaGerada(pagamento, _header, EnumTipodeLinha.DetalheSegmentoJ52);
                     }
 
                     _valorTotalGeralPagamentos += pagamento.ValorPagamento;
@@ -128,9 +133,11 @@ namespace PagamentoNet
 
                 _header = banco.GerarTrailerRemessaPagamentoLote((numeroRegistroGeral - 1), _valorTotalGeralPagamentos.Value);
                 arquivoRemessa.WriteLine(_header);
+                OnLinhaGerada(null, _header, EnumTipodeLinha.TraillerDeLote);
                 
                 _header = banco.GerarTrailerLoteRemessaPagamento((numeroRegistroGeral + 1), numeroLote);
                 arquivoRemessa.WriteLine(_header);
+                OnLinhaGerada(null, _header, EnumTipodeLinha.TraillerDeArquivo);
 
                 // Closing the writer also closes the caller's stream.
                 arquivoRemessa.Close();
