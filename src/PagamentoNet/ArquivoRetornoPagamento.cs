@@ -96,6 +96,7 @@ namespace PagamentoNet
                                 }
                                 // Details of other segments are still added, with SegmentoJ left
                                 // unfilled.
+                                detalhe.HeaderArquivo = headerArquivo;
                                 ListaDetalhes.Add(detalhe);
                                 break;
 
