@@ -328,7 +328,7 @@ namespace BoletoNet
                                            "2" + // emissão do cliente
                                            Utils.FormatCode(boleto.NumeroDocumento, " ", 15) +
                                            boleto.DataVencimento.ToString("ddMMyyyy") +
-                                           Utils.FormatCode(boleto.ValorBoleto.ToString().Replace(",", "").Replace(".", ""), "0", 15, true) +         // Valor Titulo
+                                           Utils.FormatCode(boleto.ValorBoleto.ToString("0.00").Replace(",", "").Replace(".", ""), "0", 15, true) +         // Valor Titulo
                                            Utils.FormatCode(cedente.ContaBancaria.Agencia, "0", 5, true) +
                                            cedente.ContaBancaria.DigitoAgencia +
                                            boleto.EspecieDocumento.Codigo.ToString("00") +
@@ -339,9 +339,9 @@ namespace BoletoNet
                                            Utils.FormatCode(boleto.JurosMora.ToString("0.00").Replace(",", "").Replace(".", ""), "0", 15, true) +       //1 - Valor Juros de Mora / Valor Mora / Mensalidade 
                                            (boleto.ValorDesconto > 0 ? "1" : "0") +                         // 0 = Nâo concede desconto
                                            "00000000" + // Data de desconto
-                                           Utils.FormatCode(boleto.ValorDesconto.ToString().Replace(",", "").Replace(".", ""), "0", 15, true) +                    // Valor Desconto 1
-                                           Utils.FormatCode(boleto.IOF.ToString().Replace(",", "").Replace(".", ""), "0", 15, true) +                              // Valor do IOF 
-                                           Utils.FormatCode(boleto.Abatimento.ToString().Replace(",", "").Replace(".", ""), "0", 15, true) +                // Valor do abatimento
+                                           Utils.FormatCode(boleto.ValorDesconto.ToString("0.00").Replace(",", "").Replace(".", ""), "0", 15, true) +                    // Valor Desconto 1
+                                           Utils.FormatCode(boleto.IOF.ToString("0.00").Replace(",", "").Replace(".", ""), "0", 15, true) +                              // Valor do IOF 
+                                           Utils.FormatCode(boleto.Abatimento.ToString("0.00").Replace(",", "").Replace(".", ""), "0", 15, true) +                // Valor do abatimento
                                            Utils.FormatCode("", " ", 25) +
                                            (boleto.DiasProtesto > 0 ? "1" : "3") +      //Código para protesto 1=dias corridos 2=dias uteis 3=não protestar
                                            boleto.DiasProtesto.ToString("00") +                         // Número de Dias para protesto
@@ -499,15 +499,15 @@ namespace BoletoNet
                 int bancoCodigo = Codigo;
                 // Batch trailer, 240 columns: 3 + 4 + 1 + 9 + 6 + 6 + 17 + 6 + 17 + 6 + 17 + 6 +
                 // 17 + 8 + 117. The record count covers the batch header, every P, Q, R and S
-                // segment and this trailer. The value is the ValorBoleto sum from segment P with
-                // separators removed.
+                // segment and this trailer. The value is the ValorBoleto sum from segment P with two
+                // decimals and separators removed.
                 string strTrailler =  Utils.FormatCode(bancoCodigo.ToString(), "0", 3, true) +
                                         "0001" +
                                         "5" +
                                         Utils.FormatCode("", " ", 9) +
                                         Utils.FormatCode(this.qtdRegistroNoLote.ToString(), "0", 6, true) +
                                         Utils.FormatCode(qtdTitulo.ToString(), "0", 6, true) +
-                                        Utils.FormatCode(valorTotalBoletos.ToString().Replace(",", "").Replace(".", ""), "0", 17, true) +
+                                        Utils.FormatCode(valorTotalBoletos.ToString("0.00").Replace(",", "").Replace(".", ""), "0", 17, true) +
                                         Utils.FormatCode("","0",6) +   //Quantidade de Títulos em Cobrança                                                            
                                         Utils.FormatCode("", "0", 17) + //Valor Total dos Títulos em carteiras                                        
                                         Utils.FormatCode("", "0", 6) + //Quantidade Títulos em Cobrança                                        
@@ -597,7 +597,7 @@ namespace BoletoNet
                     detalheSegmentoT.TipoInscricao = Convert.ToInt32(registro.Substring(132, 1));
                     detalheSegmentoT.NumeroInscricao = registro.Substring(133, 15);
                     detalheSegmentoT.NomeSacado = registro.Substring(148, 40);
-                    detalheSegmentoT.ValorTarifas = Convert.ToDecimal(registro.Substring(198, 13)) / 100;
+                    detalheSegmentoT.ValorTarifas = Convert.ToDecimal(registro.Substring(198, 15)) / 100;
 
                     string codRejeicao = registro.Substring(213, 10);
                     // Letters in the rejection field become "0" so the conversion accepts them. A
@@ -631,12 +631,11 @@ namespace BoletoNet
                     // Jusots / multas etc.
                     detalheSegmentoU = new DetalheSegmentoURetornoCNAB240(registro);
 
-                    // Amounts here also carry two implied decimals. The IOF field is 13 digits
-                    // wide and the others are 15.
+                    // Amounts here also carry two implied decimals.
                     detalheSegmentoU.JurosMultaEncargos = Convert.ToDecimal(registro.Substring(17, 15)) / 100;
                     detalheSegmentoU.ValorDescontoConcedido = Convert.ToDecimal(registro.Substring(32, 15)) / 100;
                     detalheSegmentoU.ValorAbatimentoConcedido = Convert.ToDecimal(registro.Substring(47, 15)) / 100;
-                    detalheSegmentoU.ValorIOFRecolhido = Convert.ToDecimal(registro.Substring(62, 13)) / 100;
+                    detalheSegmentoU.ValorIOFRecolhido = Convert.ToDecimal(registro.Substring(62, 15)) / 100;
                     detalheSegmentoU.ValorPagoPeloSacado = detalheSegmentoU.ValorPagoPeloSacado = Convert.ToDecimal(registro.Substring(77, 15)) / 100;
                     detalheSegmentoU.ValorLiquidoASerCreditado = Convert.ToDecimal(registro.Substring(92, 15)) / 100;
                     detalheSegmentoU.ValorOutrasDespesas = Convert.ToDecimal(registro.Substring(107, 15)) / 100;
@@ -645,7 +644,7 @@ namespace BoletoNet
                     // A date that is not a valid ddMMyyyy value throws FormatException, which the
                     // catch wraps.
                     detalheSegmentoU.DataOcorrencia = DateTime.ParseExact(registro.Substring(137, 8), "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture);
-                    detalheSegmentoU.DataCredito = (!string.IsNullOrEmpty(registro.Substring(146, 8))) ? DateAndTime.Today : DateTime.ParseExact(registro.Substring(146, 8), "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture);
+                    detalheSegmentoU.DataCredito = string.IsNullOrWhiteSpace(registro.Substring(145, 8).Trim('0')) ? DateAndTime.Today : DateTime.ParseExact(registro.Substring(145, 8), "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture);
 
                     detalheSegmentoU.CodigoOcorrenciaSacado = registro.Substring(153, 4);
                 }

@@ -57,8 +57,8 @@ namespace PagamentoNet
             try
             {
                 // Worked example with one non-237 segment and two payments: the batch header gets
-                // 2 and the details get 1 and 2. The first closing line gets 4 (geral - 1) plus
-                // the total value, and the last gets 6 (geral + 1) and lote 1. Six lines are
+                // 2 and the details get 1 and 2. The first closing line gets 4 (detalhe + 1) plus
+                // the batch's value, and the last gets 6 (geral + 1) and lote 1. Six lines are
                 // written.
                 var numeroRegistroGeral = 2; // Número sequêncial no arquivo
                 string _header;
@@ -99,6 +99,7 @@ namespace PagamentoNet
 
                         segmentoCorrente = pagamento.Segmento;
                         numeroRegistroDetalhe = 1;
+                        _valorTotalGeralPagamentos = 0; // o último trailer de lote soma só o seu lote
                         numeroRegistroGeral++;
                     }
 
@@ -131,7 +132,7 @@ namespace PagamentoNet
                     numeroRegistroDetalhe++;
                 }
 
-                _header = banco.GerarTrailerRemessaPagamentoLote((numeroRegistroGeral - 1), _valorTotalGeralPagamentos.Value);
+                _header = banco.GerarTrailerRemessaPagamentoLote((numeroRegistroDetalhe + 1), _valorTotalGeralPagamentos.Value);
                 arquivoRemessa.WriteLine(_header);
                 OnLinhaGerada(null, _header, EnumTipodeLinha.TraillerDeLote);
                 

@@ -114,6 +114,7 @@ namespace BoletoNet.Tests
             Assert.Equal("00002J 0052", linhas[6].Substring(8, 11));
             Assert.Equal("2012345678000195Empresa Pagadora", linhas[6].Substring(19, 32));
             Assert.Equal("2098765432000110Empresa Exemplo", linhas[6].Substring(75, 31));
+            Assert.Equal("000004000000000000015075", linhas[7].Substring(17, 24));
             Assert.Equal("000002000009", linhas[8].Substring(17, 12));
         }
 

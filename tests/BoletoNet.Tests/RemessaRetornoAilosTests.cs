@@ -30,6 +30,7 @@ namespace BoletoNet.Tests
         public void Remessa_de_um_boleto_gera_oito_linhas_de_240_colunas()
         {
             var boleto = BoletoComSacado();
+            boleto.ValorBoleto = 100m;
             var cedente = boleto.Cedente;
             IBanco banco = new Banco(85);
 
@@ -52,7 +53,7 @@ namespace BoletoNet.Tests
             string p = linhas[2];
             Assert.Equal("12345678000000123   ", p.Substring(37, 20));
             Assert.Equal("10032025", p.Substring(77, 8));
-            Assert.Equal("000000000015075", p.Substring(85, 15));
+            Assert.Equal("000000000010000", p.Substring(85, 15));
             Assert.Equal("1", p.Substring(117, 1));
             Assert.Equal("105", p.Substring(220, 3));
 
@@ -63,7 +64,7 @@ namespace BoletoNet.Tests
             string trailerLote = linhas[6];
             Assert.Equal("000006", trailerLote.Substring(17, 6));
             Assert.Equal("000001", trailerLote.Substring(23, 6));
-            Assert.Equal("00000000000015075", trailerLote.Substring(29, 17));
+            Assert.Equal("00000000000010000", trailerLote.Substring(29, 17));
 
             string trailerArquivo = linhas[7];
             Assert.Equal("08599999", trailerArquivo.Substring(0, 8));
@@ -87,15 +88,15 @@ namespace BoletoNet.Tests
             return (Inicio + "T 06" + "001012" + "0000012345678" + " " +
                     "12345678000000123   " + "1" + "DOC123".PadRight(15) + vencimento + "000000000015075" +
                     "085" + "001012" + "TITULO 1".PadRight(25) + "09" + "1" + "000012345678901" +
-                    "JOSE DA SILVA".PadRight(40) + new string('0', 10) + new string('0', 15) +
+                    "JOSE DA SILVA".PadRight(40) + new string('0', 10) + "000000000000250" +
                     new string('0', 10)).PadRight(240);
         }
 
-        private static string LinhaU()
+        private static string LinhaU(string dataCredito)
         {
-            // Juros 1,50; desconto, abatimento e IOF zerados; pago 152,25; líquido, outras despesas e créditos zerados.
-            return (Inicio + "U 06" + "000000000000150" + new string('0', 45) + "000000000015225" + new string('0', 45) +
-                    "12032025" + "12032025" + "0000").PadRight(240);
+            // Juros 1,50; desconto e abatimento zerados; IOF 1,23; pago 152,25; líquido, outras despesas e créditos zerados.
+            return (Inicio + "U 06" + "000000000000150" + new string('0', 30) + "000000000000123" + "000000000015225" + new string('0', 45) +
+                    "12032025" + dataCredito + "0000").PadRight(240);
         }
 
         [Fact]
@@ -105,7 +106,7 @@ namespace BoletoNet.Tests
             var detalhe = new DetalheRetorno(LinhaT("10032025"));
 
             banco.LerDetalheRetornoCNAB240(detalhe, LinhaT("10032025"));
-            banco.LerDetalheRetornoCNAB240(detalhe, LinhaU());
+            banco.LerDetalheRetornoCNAB240(detalhe, LinhaU("13032025"));
 
             Assert.Equal(85, detalhe.CodigoBanco);
             Assert.Equal("12345678000000123", detalhe.NossoNumero);
@@ -114,19 +115,23 @@ namespace BoletoNet.Tests
             Assert.Equal(152.25m, detalhe.ValorPago);
             Assert.Equal(1.50m, detalhe.JurosMora);
             Assert.Equal(new DateTime(2025, 3, 12), detalhe.DataOcorrencia);
+            Assert.Equal(new DateTime(2025, 3, 13), detalhe.DataCredito);
+            Assert.Equal(2.50m, banco.LerDetalheSegmentoTRetornoCNAB240(LinhaT("10032025")).ValorTarifas);
+            Assert.Equal(1.23m, banco.LerDetalheSegmentoURetornoCNAB240(LinhaU("13032025")).ValorIOFRecolhido);
             Assert.Equal(OcorrenciaRetornoBoleto.Liquidacao_normal, detalhe.EnumOcorrenciaRetorno);
             Assert.Equal("Liquidação normal", detalhe.DescricaoOcorrencia);
         }
 
         [Fact]
-        public void SegmentoT_rejeita_outro_segmento_e_aceita_vencimento_zerado()
+        public void Retorno_rejeita_outro_segmento_e_aceita_datas_zeradas()
         {
             IBanco banco = new Banco(85);
 
-            var erro = Assert.ThrowsAny<Exception>(() => banco.LerDetalheSegmentoTRetornoCNAB240(LinhaU()));
+            var erro = Assert.ThrowsAny<Exception>(() => banco.LerDetalheSegmentoTRetornoCNAB240(LinhaU("13032025")));
             Assert.Equal("Erro ao processar arquivo de RETORNO - SEGMENTO T.", erro.Message);
 
             Assert.Equal(DateTime.MinValue, banco.LerDetalheSegmentoTRetornoCNAB240(LinhaT("00000000")).DataVencimento);
+            Assert.Equal(DateTime.Today, banco.LerDetalheSegmentoURetornoCNAB240(LinhaU("00000000")).DataCredito);
         }
     }
 }
