@@ -581,7 +581,7 @@ namespace BoletoNet
                     detalheSegmentoT.DigitoAgencia = registro.Substring(22, 1);
                     detalheSegmentoT.Conta = Convert.ToInt64(registro.Substring(23, 12));
                     detalheSegmentoT.DigitoConta = registro.Substring(35, 1);
-                    detalheSegmentoT.DACAgenciaConta = Convert.ToInt32(registro.Substring(35, 1));
+                    detalheSegmentoT.DACAgenciaConta = (int)Utils.ToInt64(registro.Substring(36, 1));
                     detalheSegmentoT.NossoNumero = registro.Substring(37, 20).Trim();
                     detalheSegmentoT.CodigoCarteira = Convert.ToInt32(registro.Substring(57, 1));
                     detalheSegmentoT.NumeroDocumento = registro.Substring(58, 15);

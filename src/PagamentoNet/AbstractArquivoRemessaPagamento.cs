@@ -35,6 +35,7 @@ namespace PagamentoNet
 
         public AbstractArquivoRemessaPagamento(TipoArquivo tipoArquivo)
         {
+            TipoArquivo = tipoArquivo;
             _arquivoRemessa = new ArquivoRemessaPagamento();
             // Relays events, so subscribers receive the inner writer's lines with this instance as
             // the sender.

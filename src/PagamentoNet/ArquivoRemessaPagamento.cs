@@ -30,14 +30,15 @@ namespace PagamentoNet
                 var arquivoRemessaEhValido = true;
                 var mensagemRetorno = string.Empty;
 
-                // Only the bank of the first payment validates the whole list. A null or empty
-                // list is reported as valid with an empty message.
+                // The bank that generates the file validates the whole list, as GerarArquivoRemessaPagamento
+                // gives that bank to every payment. A null or empty list is reported as valid with an
+                // empty message.
                 if (pagamentos != null && pagamentos.Count > 0)
                 {
                     var pagamento = pagamentos[0];
                     var mensagemValidarRemessa = string.Empty;
-                    var bancoArquivoRemessaEhValido = pagamento.Banco.ValidarRemessaPagamento(TipoArquivo, numeroConvenio, banco, cedente, pagamentos, numeroArquivoRemessa, out mensagemValidarRemessa);
-                    if (!bancoArquivoRemessaEhValido && !string.IsNullOrEmpty(mensagemValidarRemessa))
+                    var bancoArquivoRemessaEhValido = banco.ValidarRemessaPagamento(TipoArquivo, numeroConvenio, banco, cedente, pagamentos, numeroArquivoRemessa, out mensagemValidarRemessa);
+                    if (!bancoArquivoRemessaEhValido)
                     {
                         mensagemRetorno += mensagemValidarRemessa;
                         arquivoRemessaEhValido = bancoArquivoRemessaEhValido;

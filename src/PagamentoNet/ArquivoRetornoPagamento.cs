@@ -56,7 +56,8 @@ namespace PagamentoNet
         {
             try
             {
-                StreamReader arquivoRetorno = new StreamReader(arquivo, Encoding.UTF8);
+                // The reader is also disposed, closing the stream, when a line fails to parse.
+                using StreamReader arquivoRetorno = new StreamReader(arquivo, Encoding.UTF8);
 
                 HeaderDeArquivoCNAB240 headerArquivo = new HeaderDeArquivoCNAB240();
                 string registro = "";

@@ -124,7 +124,8 @@ namespace BoletoNet.Tests
             IBanco banco = new Banco(85);
             var semData = PagamentoA(banco, "PAG2", 10m, "085");
             semData.DataPagamento = DateTime.MinValue;
-            var pagamentos = new Pagamentos { PagamentoJ(banco, ""), semData };
+            // O pagamento J ainda não tem Banco: quem gera o arquivo é que o atribui.
+            var pagamentos = new Pagamentos { PagamentoJ(null, ""), semData };
 
             string mensagem;
             bool valida = new PagamentoArquivoRemessa(TipoArquivo.CNAB240).ValidarArquivoRemessaPagamento("654321", banco, Empresa(), pagamentos, 3, out mensagem);

@@ -39,10 +39,10 @@ namespace BoletoNet.BoletoImpressao
 
 
 
-            // In booklet mode only bank 756 has a layout. For any other bank, and for unmatched
-            // bank codes in normal mode, teste stays null and the dataset stays empty before
-            // LoadReportDefinition.
-            if (!layoutCarne)
+            // In booklet mode only bank 756 has a layout, so any other bank prints its normal
+            // slip layout. For unmatched bank codes teste stays null and the dataset stays empty
+            // before LoadReportDefinition.
+            if (!layoutCarne || codBanco != "756")
             {
                 // Each case must set the layout stream, the dataset builder and the file suffix
                 // together. The dataset has to match the fields that the chosen embedded layout
@@ -158,6 +158,8 @@ namespace BoletoNet.BoletoImpressao
             }
             catch (Exception)
             {
+                // No PDF was written, so the caller gets an empty path instead of one to a missing file.
+                caminhoArquivo = "";
             }
 
             // The viewer is returned already loaded and refreshed. The caller decides whether to
@@ -293,23 +295,26 @@ namespace BoletoNet.BoletoImpressao
                     if (boleto.Boleto.CodigoBarra.LinhaDigitavel != null)
                         boletoImpressao.CodigoBarrasNumero = boleto.Boleto.CodigoBarra.LinhaDigitavel;
 
-                    // GetTempFileName creates a new empty file on every call, one per slip.
-                    // Nothing in this method deletes it.
+                    // GetTempFileName creates a new empty file on every call, one per slip. It is
+                    // deleted once the barcode has been read back from it.
                     string tempFile = System.IO.Path.GetTempFileName();
 
                     // Interleaved 2 of 5 needs an even number of digits, so Codigo must be all
                     // digits with an even length. The arguments 1 and 50 go to the encoder as
                     // given, and the last argument is the code's own length.
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
                     // The image is reloaded from the temporary file and re-encoded as JPEG,
                     // because the report layout reads it as a byte array.
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
 
                     boletosImpressao.Add(boletoImpressao);
                 }
@@ -426,17 +431,20 @@ namespace BoletoNet.BoletoImpressao
                     if (boleto.Boleto.CodigoBarra.LinhaDigitavel != null)
                         boletoImpressao.CodigoBarrasNumero = boleto.Boleto.CodigoBarra.LinhaDigitavel;
 
-                    // One temporary file is created per slip and left in place.
+                    // One temporary file is created per slip and deleted after use.
                     string tempFile = System.IO.Path.GetTempFileName();
 
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
 
                     boletosImpressao.Add(boletoImpressao);
                 }
@@ -562,13 +570,16 @@ namespace BoletoNet.BoletoImpressao
 
                     // The code must be digits with an even length for Interleaved 2 of 5.
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
                     boletosImpressao.Add(boletoImpressao);
                 }
 
@@ -690,13 +701,16 @@ namespace BoletoNet.BoletoImpressao
                     string tempFile = System.IO.Path.GetTempFileName();
 
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
                     boletosImpressao.Add(boletoImpressao);
                 }
 
@@ -823,13 +837,16 @@ namespace BoletoNet.BoletoImpressao
                     string tempFile = System.IO.Path.GetTempFileName();
 
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
                     boletosImpressao.Add(boletoImpressao);
                 }
 
@@ -959,13 +976,16 @@ namespace BoletoNet.BoletoImpressao
                     string tempFile = System.IO.Path.GetTempFileName();
 
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
                     boletosImpressao.Add(boletoImpressao);
                 }
 
@@ -1081,13 +1101,16 @@ namespace BoletoNet.BoletoImpressao
 
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
 
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
 
                     boletosImpressao.Add(boletoImpressao);
                 }
@@ -1208,13 +1231,16 @@ namespace BoletoNet.BoletoImpressao
                     string tempFile = System.IO.Path.GetTempFileName();
 
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
 
                     boletosImpressao.Add(boletoImpressao);
                 }
@@ -1334,13 +1360,16 @@ namespace BoletoNet.BoletoImpressao
                     string tempFile = System.IO.Path.GetTempFileName();
 
                     C2of5i codigoBarras = new C2of5i(boleto.Boleto.CodigoBarra.Codigo, 1, 50, boleto.Boleto.CodigoBarra.Codigo.Length);
-                    codigoBarras.ToBitmap().Save(tempFile);
+                    using (Image imagemCodigoBarras = codigoBarras.ToBitmap())
+                        imagemCodigoBarras.Save(tempFile);
 
-                    Image img = Image.FromFile(tempFile);
-                    MemoryStream ms = new MemoryStream();
-                    img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                    boletoImpressao.CodigoBarras = ms.ToArray();
+                    using (Image img = Image.FromFile(tempFile))
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        boletoImpressao.CodigoBarras = ms.ToArray();
+                    }
+                    File.Delete(tempFile);
 
                     boletosImpressao.Add(boletoImpressao);
                 }
