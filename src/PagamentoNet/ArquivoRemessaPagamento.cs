@@ -35,7 +35,6 @@ namespace PagamentoNet
                 // empty message.
                 if (pagamentos != null && pagamentos.Count > 0)
                 {
-                    var pagamento = pagamentos[0];
                     var mensagemValidarRemessa = string.Empty;
                     var bancoArquivoRemessaEhValido = banco.ValidarRemessaPagamento(TipoArquivo, numeroConvenio, banco, cedente, pagamentos, numeroArquivoRemessa, out mensagemValidarRemessa);
                     if (!bancoArquivoRemessaEhValido)
