@@ -171,17 +171,17 @@ namespace BoletoNet
         /// gives 11 - r, so the result is always between 1 and 9 and never 0. Example: "123" gives
         /// 3*2 + 2*3 + 1*4 = 16, 16 % 11 = 5, digit 6.
         /// </summary>
-        private int Calcula11(string parte1)
+        private int Calcula11(string sequencia)
         {
             int j = 2;
             var somatorio = 0;
 
             //Calculo da soma
-            for (int d = parte1.Length - 1; d >= 0; d--)
+            for (int d = sequencia.Length - 1; d >= 0; d--)
             {
                 // A non-digit character makes GetNumericValue return -1, which then enters the sum
                 // as a negative term.
-                somatorio += (int)Char.GetNumericValue(parte1[d]) * j;
+                somatorio += (int)Char.GetNumericValue(sequencia[d]) * j;
                 if (++j > 9)
                     j = 2;
             }
@@ -251,13 +251,11 @@ namespace BoletoNet
         {
             try
             {
-                int bancoCodigo = Codigo;
-
                 // Batch "0001" and record type "1". These 191 columns plus the 49 of the
                 // complement make 240. The CPF/CNPJ field here is 15 wide, one more than in the
                 // file header.
                 string header =
-                            Utils.FormatCode(bancoCodigo.ToString(), "0", 3, true) +
+                            Utils.FormatCode(Codigo.ToString(), "0", 3, true) +
                             "0001" +
                             "1" +
                             new string('R', 1) +
@@ -382,14 +380,12 @@ namespace BoletoNet
                 bairro = bairro.Length > 15 ? bairro.Substring(0, 15) : bairro;
                 cidade = cidade.Length > 15 ? cidade.Substring(0, 15) : cidade;
  
-                int bancoCodigo = Codigo;
-
                 // The 240 columns (3 + 4 + 1 + 5 + 1 + 1 + 2 + 1 + 15 + 40 + 40 + 15 + 8 + 15 + 2
                 // + 1 + 15 + 40 + 3 + 28) hold only when CEP has 8 characters and UF has 2, since
                 // both are appended unfitted. An 11-character CPF/CNPJ is marked as type 1 and any
                 // other length as type 2.
                 string strCamposSegmentoQ = Utils.SubstituiCaracteresEspeciais(
-                                            Utils.FormatCode(bancoCodigo.ToString(), "0", 3, true) +
+                                            Utils.FormatCode(Codigo.ToString(), "0", 3, true) +
                                             "0001" +
                                             "3" +
                                             Utils.FormatCode(numeroRegistro.ToString(), "0", 5, true) +
@@ -421,14 +417,13 @@ namespace BoletoNet
             }
         }
 
-        public override string GerarDetalheSegmentoRRemessa(Boleto boleto, int numeroRegistroDetalhe, TipoArquivo CNAB240)
+        public override string GerarDetalheSegmentoRRemessa(Boleto boleto, int numeroRegistroDetalhe, TipoArquivo tipoArquivo)
         {
             try
             {
-                int bancoCodigo = Codigo;
                 // 66 columns here plus 8 + 15 + 10 + 40 + 40 + 61 below make 240.
                 string strCamposSegmentoR =
-                                        Utils.FormatCode(bancoCodigo.ToString(), "0", 3, true) +
+                                        Utils.FormatCode(Codigo.ToString(), "0", 3, true) +
                                         "0001" +
                                         "3" +
                                         Utils.FormatCode(numeroRegistroDetalhe.ToString(), "0", 5, true) +
@@ -458,7 +453,7 @@ namespace BoletoNet
             }
         }
 
-        public override string GerarDetalheSegmentoSRemessa(Boleto boleto, int numeroRegistroDetalhe, TipoArquivo CNAB240)
+        public override string GerarDetalheSegmentoSRemessa(Boleto boleto, int numeroRegistroDetalhe, TipoArquivo tipoArquivo)
         {
             try
             {
@@ -496,12 +491,11 @@ namespace BoletoNet
 
 
 
-                int bancoCodigo = Codigo;
                 // Batch trailer, 240 columns: 3 + 4 + 1 + 9 + 6 + 6 + 17 + 6 + 17 + 6 + 17 + 6 +
                 // 17 + 8 + 117. The record count covers the batch header, every P, Q, R and S
                 // segment and this trailer. The value is the ValorBoleto sum from segment P with two
                 // decimals and separators removed.
-                string strTrailler =  Utils.FormatCode(bancoCodigo.ToString(), "0", 3, true) +
+                string strTrailler =  Utils.FormatCode(Codigo.ToString(), "0", 3, true) +
                                         "0001" +
                                         "5" +
                                         Utils.FormatCode("", " ", 9) +
@@ -529,12 +523,10 @@ namespace BoletoNet
         {
             try
             {
-                int bancoCodigo = Codigo;
-
                 // File trailer: batch "9999" and record type "9", then the batch count and every
                 // record counted since the file header. 3 + 4 + 1 + 9 + 6 + 6 + 6 + 205 = 240
                 // columns.
-                string strTrailler =  Utils.FormatCode(bancoCodigo.ToString(), "0", 3, true) +
+                string strTrailler =  Utils.FormatCode(Codigo.ToString(), "0", 3, true) +
                                         "9999" +
                                         "9" +
                                         Utils.FormatCode("", " ", 9) +
@@ -636,7 +628,7 @@ namespace BoletoNet
                     detalheSegmentoU.ValorDescontoConcedido = Convert.ToDecimal(registro.Substring(32, 15)) / 100;
                     detalheSegmentoU.ValorAbatimentoConcedido = Convert.ToDecimal(registro.Substring(47, 15)) / 100;
                     detalheSegmentoU.ValorIOFRecolhido = Convert.ToDecimal(registro.Substring(62, 15)) / 100;
-                    detalheSegmentoU.ValorPagoPeloSacado = detalheSegmentoU.ValorPagoPeloSacado = Convert.ToDecimal(registro.Substring(77, 15)) / 100;
+                    detalheSegmentoU.ValorPagoPeloSacado = Convert.ToDecimal(registro.Substring(77, 15)) / 100;
                     detalheSegmentoU.ValorLiquidoASerCreditado = Convert.ToDecimal(registro.Substring(92, 15)) / 100;
                     detalheSegmentoU.ValorOutrasDespesas = Convert.ToDecimal(registro.Substring(107, 15)) / 100;
                     detalheSegmentoU.ValorOutrosCreditos = Convert.ToDecimal(registro.Substring(122, 15)) / 100;
@@ -674,40 +666,40 @@ namespace BoletoNet
                 // wrapped.
                 if (registro.Substring(13, 1) == "T")
                 {
-                    DetalheSegmentoTRetornoCNAB240 _DetalheSegmentoTRetornoCNAB240 = this.LerDetalheSegmentoTRetornoCNAB240(registro);
+                    DetalheSegmentoTRetornoCNAB240 detalheSegmentoT = this.LerDetalheSegmentoTRetornoCNAB240(registro);
 
-                    detalhe.CodigoBanco = _DetalheSegmentoTRetornoCNAB240.CodigoBanco;
-                    detalhe.CodigoOcorrencia = _DetalheSegmentoTRetornoCNAB240.idCodigoMovimento;
-                    detalhe.CodigoInscricao = _DetalheSegmentoTRetornoCNAB240.TipoInscricao;
-                    detalhe.NumeroInscricao = _DetalheSegmentoTRetornoCNAB240.NumeroInscricao;
-                    detalhe.NossoNumero = _DetalheSegmentoTRetornoCNAB240.NossoNumero;
-                    detalhe.Conta = (int)_DetalheSegmentoTRetornoCNAB240.Conta;
-                    detalhe.Carteira = _DetalheSegmentoTRetornoCNAB240.CodigoCarteira.ToString();
-                    detalhe.EnumOcorrenciaRetorno = _DetalheSegmentoTRetornoCNAB240.EnumOcorrenciaRetorno;
-                    detalhe.DescricaoOcorrencia = _DetalheSegmentoTRetornoCNAB240.DescricaoOcorrencia;
-                    detalhe.NumeroDocumento = _DetalheSegmentoTRetornoCNAB240.NumeroDocumento;
-                    detalhe.IdentificacaoTitulo = _DetalheSegmentoTRetornoCNAB240.IdentificacaoTituloEmpresa;
-                    detalhe.DataVencimento = _DetalheSegmentoTRetornoCNAB240.DataVencimento;
-                    detalhe.ValorTitulo = _DetalheSegmentoTRetornoCNAB240.ValorTitulo;
+                    detalhe.CodigoBanco = detalheSegmentoT.CodigoBanco;
+                    detalhe.CodigoOcorrencia = detalheSegmentoT.idCodigoMovimento;
+                    detalhe.CodigoInscricao = detalheSegmentoT.TipoInscricao;
+                    detalhe.NumeroInscricao = detalheSegmentoT.NumeroInscricao;
+                    detalhe.NossoNumero = detalheSegmentoT.NossoNumero;
+                    detalhe.Conta = (int)detalheSegmentoT.Conta;
+                    detalhe.Carteira = detalheSegmentoT.CodigoCarteira.ToString();
+                    detalhe.EnumOcorrenciaRetorno = detalheSegmentoT.EnumOcorrenciaRetorno;
+                    detalhe.DescricaoOcorrencia = detalheSegmentoT.DescricaoOcorrencia;
+                    detalhe.NumeroDocumento = detalheSegmentoT.NumeroDocumento;
+                    detalhe.IdentificacaoTitulo = detalheSegmentoT.IdentificacaoTituloEmpresa;
+                    detalhe.DataVencimento = detalheSegmentoT.DataVencimento;
+                    detalhe.ValorTitulo = detalheSegmentoT.ValorTitulo;
 
                     // Dados dos registro que possui ocorrência 28 - tarifação
-                    detalhe.CodigoBanco = _DetalheSegmentoTRetornoCNAB240.CodigoBanco;
-                    detalhe.AgenciaCobradora = _DetalheSegmentoTRetornoCNAB240.Agencia;
+                    detalhe.CodigoBanco = detalheSegmentoT.CodigoBanco;
+                    detalhe.AgenciaCobradora = detalheSegmentoT.Agencia;
                 }
                 if (registro.Substring(13, 1) == "U")
                 {
-                    DetalheSegmentoURetornoCNAB240 _detalheSegmentoU = this.LerDetalheSegmentoURetornoCNAB240(registro);
+                    DetalheSegmentoURetornoCNAB240 detalheSegmentoU = this.LerDetalheSegmentoURetornoCNAB240(registro);
 
                     // Dados do detalhes
-                    detalhe.DataOcorrencia = _detalheSegmentoU.DataOcorrencia;
+                    detalhe.DataOcorrencia = detalheSegmentoU.DataOcorrencia;
 
-                    detalhe.OutrasDespesas = _detalheSegmentoU.ValorOutrasDespesas;
-                    detalhe.ValorAbatimento = _detalheSegmentoU.ValorAbatimentoConcedido;
-                    detalhe.Descontos = _detalheSegmentoU.ValorDescontoConcedido;
-                    detalhe.ValorPago = _detalheSegmentoU.ValorPagoPeloSacado;
-                    detalhe.JurosMora = _detalheSegmentoU.JurosMultaEncargos;
-                    detalhe.ValorMulta = _detalheSegmentoU.JurosMultaEncargos;
-                    detalhe.DataCredito = _detalheSegmentoU.DataCredito;
+                    detalhe.OutrasDespesas = detalheSegmentoU.ValorOutrasDespesas;
+                    detalhe.ValorAbatimento = detalheSegmentoU.ValorAbatimentoConcedido;
+                    detalhe.Descontos = detalheSegmentoU.ValorDescontoConcedido;
+                    detalhe.ValorPago = detalheSegmentoU.ValorPagoPeloSacado;
+                    detalhe.JurosMora = detalheSegmentoU.JurosMultaEncargos;
+                    detalhe.ValorMulta = detalheSegmentoU.JurosMultaEncargos;
+                    detalhe.DataCredito = detalheSegmentoU.DataCredito;
                 }
 
 
