@@ -61,15 +61,15 @@ namespace PagamentoNet
                 // the batch's value, and the last gets 6 (geral + 1) and lote 1. Six lines are
                 // written.
                 var numeroRegistroGeral = 2; // Número sequêncial no arquivo
-                string _header;
-                decimal? _valorTotalGeralPagamentos = 0;
+                string linha;
+                decimal valorTotalLotePagamentos = 0;
                 int numeroRegistroDetalhe = 2;
                 int numeroLote = 1;
 
                 var arquivoRemessa = new StreamWriter(arquivo, Encoding.GetEncoding("ISO-8859-1"));
-                _header = banco.GerarHeaderRemessaPagamento(numeroConvenio, cedente, TipoArquivo.CNAB240, numeroArquivoRemessa);
-                arquivoRemessa.WriteLine(_header);
-                OnLinhaGerada(null, _header, EnumTipodeLinha.HeaderDeArquivo);
+                linha = banco.GerarHeaderRemessaPagamento(numeroConvenio, cedente, TipoArquivo.CNAB240, numeroArquivoRemessa);
+                arquivoRemessa.WriteLine(linha);
+                OnLinhaGerada(null, linha, EnumTipodeLinha.HeaderDeArquivo);
 
                 string segmentoCorrente = "";
 
@@ -82,9 +82,9 @@ namespace PagamentoNet
                         // the next batch header.
                         if (numeroRegistroGeral > 2)
                         {
-                            _header = pagamento.Banco.GerarTrailerLoteRemessa(numeroRegistroDetalhe);
-                            arquivoRemessa.WriteLine(_header);
-                            OnLinhaGerada(null, _header, EnumTipodeLinha.TraillerDeLote);
+                            linha = pagamento.Banco.GerarTrailerLoteRemessa(numeroRegistroDetalhe);
+                            arquivoRemessa.WriteLine(linha);
+                            OnLinhaGerada(null, linha, EnumTipodeLinha.TraillerDeLote);
 
                             segmentoCorrente = pagamento.Segmento;
                             numeroRegistroDetalhe = 2;
@@ -93,17 +93,17 @@ namespace PagamentoNet
                             numeroRegistroGeral++; // Trailler final do Lote
                         }
 
-                        _header = pagamento.Banco.GerarHeaderLotePagamento(pagamento, numeroRegistroGeral, TipoArquivo.CNAB240);
-                        arquivoRemessa.WriteLine(_header);
-                        OnLinhaGerada(null, _header, EnumTipodeLinha.HeaderDeLote);
+                        linha = pagamento.Banco.GerarHeaderLotePagamento(pagamento, numeroRegistroGeral, TipoArquivo.CNAB240);
+                        arquivoRemessa.WriteLine(linha);
+                        OnLinhaGerada(null, linha, EnumTipodeLinha.HeaderDeLote);
 
                         segmentoCorrente = pagamento.Segmento;
                         numeroRegistroDetalhe = 1;
-                        _valorTotalGeralPagamentos = 0; // o último trailer de lote soma só o seu lote
+                        valorTotalLotePagamentos = 0; // o último trailer de lote soma só o seu lote
                         numeroRegistroGeral++;
                     }
 
-                    _header = pagamento.Banco.GerarDetalheRemessaPagamento(pagamento,numeroRegistroDetalhe , TipoArquivo.CNAB400);
+                    linha = pagamento.Banco.GerarDetalheRemessaPagamento(pagamento,numeroRegistroDetalhe , TipoArquivo.CNAB400);
                     // For bank 237 segment A, both counters advance after the detail was
                     // generated. Each such payment therefore takes two sequence numbers.
                     if (segmentoCorrente == "A" && pagamento.Banco.Codigo == 237)
@@ -112,8 +112,8 @@ namespace PagamentoNet
                         numeroRegistroGeral++;
                     }
                         
-                    arquivoRemessa.WriteLine(_header);
-                    OnLinhaGerada(pagamento, _header, segmentoCorrente == "J" ? EnumTipodeLinha.DetalheSegmentoJ : EnumTipodeLinha.DetalheSegmentoA);
+                    arquivoRemessa.WriteLine(linha);
+                    OnLinhaGerada(pagamento, linha, segmentoCorrente == "J" ? EnumTipodeLinha.DetalheSegmentoJ : EnumTipodeLinha.DetalheSegmentoA);
 
                     // Segment J payments get a second detail line with their own sequence number.
                     if (segmentoCorrente == "J")
@@ -121,29 +121,27 @@ namespace PagamentoNet
                         numeroRegistroGeral++;
                         numeroRegistroDetalhe++;
 
-                        _header = pagamento.Banco.GerarDetalheSegmentoRemessaPagamento(pagamento,numeroRegistroDetalhe);
-                        arquivoRemessa.WriteLine(_header);
-                        OnLinhaGerada(pagamento, _header, EnumTipodeLinha.DetalheSegmentoJ52);
+                        linha = pagamento.Banco.GerarDetalheSegmentoRemessaPagamento(pagamento,numeroRegistroDetalhe);
+                        arquivoRemessa.WriteLine(linha);
+                        OnLinhaGerada(pagamento, linha, EnumTipodeLinha.DetalheSegmentoJ52);
                     }
 
-                    _valorTotalGeralPagamentos += pagamento.ValorPagamento;
+                    valorTotalLotePagamentos += pagamento.ValorPagamento;
 
                     numeroRegistroGeral++;
                     numeroRegistroDetalhe++;
                 }
 
-                _header = banco.GerarTrailerRemessaPagamentoLote((numeroRegistroDetalhe + 1), _valorTotalGeralPagamentos.Value);
-                arquivoRemessa.WriteLine(_header);
-                OnLinhaGerada(null, _header, EnumTipodeLinha.TraillerDeLote);
+                linha = banco.GerarTrailerRemessaPagamentoLote((numeroRegistroDetalhe + 1), valorTotalLotePagamentos);
+                arquivoRemessa.WriteLine(linha);
+                OnLinhaGerada(null, linha, EnumTipodeLinha.TraillerDeLote);
                 
-                _header = banco.GerarTrailerLoteRemessaPagamento((numeroRegistroGeral + 1), numeroLote);
-                arquivoRemessa.WriteLine(_header);
-                OnLinhaGerada(null, _header, EnumTipodeLinha.TraillerDeArquivo);
+                linha = banco.GerarTrailerLoteRemessaPagamento((numeroRegistroGeral + 1), numeroLote);
+                arquivoRemessa.WriteLine(linha);
+                OnLinhaGerada(null, linha, EnumTipodeLinha.TraillerDeArquivo);
 
                 // Closing the writer also closes the caller's stream.
                 arquivoRemessa.Close();
-                arquivoRemessa.Dispose();
-                arquivoRemessa = null;
             }
             catch (Exception ex)
             {
