@@ -100,8 +100,6 @@ namespace PagamentoNet
             this._nossoNumero = nossoNumero;
             this._dataVencimento = dataVencimento;
             this._valorPagamento = valorPagamento;
-            this._valorPagamento = valorPagamento;
-            this._valorCobrado = this.ValorCobrado;
             this._cedente = cedente;
             this._especieDocumento = especieDocumento;
             _favorecido = favorecido;
@@ -116,8 +114,6 @@ namespace PagamentoNet
         {
             this._nossoNumero = nossoNumero;
             this._valorPagamento = valorPagamento;
-            this._valorPagamento = valorPagamento;
-            this._valorCobrado = this.ValorCobrado;
             this._cedente = cedente;
             this._linhaDigitavel = linhaDigitavel;
             this._dataVencimento = dataVencimento;
@@ -129,11 +125,8 @@ namespace PagamentoNet
             this._nossoNumero = nossoNumero;
             this._dataVencimento = dataVencimento;
             this._valorPagamento = valorPagamento;
-            this._valorPagamento = valorPagamento;
-            this._valorCobrado = this.ValorCobrado;
             this._cedente = cedente;
             this._linhaDigitavel = linhaDigitavel;
-			this._dataPagamento = DataPagamento;
         }
 
         /// <summary>
@@ -145,8 +138,6 @@ namespace PagamentoNet
             this._digitoNossoNumero = digitoNossoNumero;
             this._dataVencimento = dataVencimento;
             this._valorPagamento = valorPagamento;
-            this._valorPagamento = valorPagamento;
-            this._valorCobrado = this.ValorCobrado;
             this._cedente = cedente;
         }		
         
@@ -160,8 +151,6 @@ namespace PagamentoNet
             this._nossoNumero = nossoNumero;
             this._dataVencimento = dataVencimento;
             this._valorPagamento = valorPagamento;
-            this._valorPagamento = valorPagamento;
-            this._valorCobrado = this.ValorCobrado;
             this._cedente = new Cedente(new ContaBancaria(agencia, conta));
         }
 
