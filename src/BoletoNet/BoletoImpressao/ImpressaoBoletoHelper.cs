@@ -26,7 +26,6 @@ namespace BoletoNet.BoletoImpressao
         public static ReportViewer ImprimirBoletos(List<BoletoBancario> boletos, string codBanco, bool layoutCarne, out string caminhoArquivo)
         {
             caminhoArquivo = "";
-            string mylocalReport = string.Empty;
             string sufixoArquivo = string.Empty;
 
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
@@ -35,12 +34,12 @@ namespace BoletoNet.BoletoImpressao
             objRelatorio.Visible = true;
             // Reset clears any earlier definition before a new one is loaded.
             objRelatorio.Reset();
-            System.IO.Stream teste = null;
+            System.IO.Stream layoutRelatorio = null;
 
 
 
             // In booklet mode only bank 756 has a layout, so any other bank prints its normal
-            // slip layout. For unmatched bank codes teste stays null and the dataset stays empty
+            // slip layout. For unmatched bank codes layoutRelatorio stays null and the dataset stays empty
             // before LoadReportDefinition.
             if (!layoutCarne || codBanco != "756")
             {
@@ -50,48 +49,48 @@ namespace BoletoNet.BoletoImpressao
                 switch (codBanco)
                 {
                     case "001":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_bancobrasil);
-                        boletosImpressao = RetorarBoletosParaImpressaoBancoDoBrasil(boletos);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_bancobrasil);
+                        boletosImpressao = RetornarBoletosParaImpressaoBancoDoBrasil(boletos);
                         sufixoArquivo = "bb";
                         break;
                     case "104":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_caixa);
-                        boletosImpressao = RetorarBoletosParaImpressaoCaixa(boletos);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_caixa);
+                        boletosImpressao = RetornarBoletosParaImpressaoCaixa(boletos);
                         sufixoArquivo = "cef";
                         break;
                     case "237":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_bradesco);
-                        boletosImpressao = RetorarBoletosParaImpressaoBradesco(boletos);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_bradesco);
+                        boletosImpressao = RetornarBoletosParaImpressaoBradesco(boletos);
                         sufixoArquivo = "bra";
                         break;
                     case "041":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_banrisul);
-                        boletosImpressao = RetorarBoletosParaImpressaoBanrisul(boletos);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_banrisul);
+                        boletosImpressao = RetornarBoletosParaImpressaoBanrisul(boletos);
                         sufixoArquivo = "ban";
                         break;
                     case "033":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_santander);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_santander);
                         boletosImpressao = RetornarBoletosParaImpressaoSantander(boletos);
                         sufixoArquivo = "san";
                         break;
                     case "341":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_itau);
-                        boletosImpressao = RetorarBoletosParaImpressaoItau(boletos);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_itau);
+                        boletosImpressao = RetornarBoletosParaImpressaoItau(boletos);
                         sufixoArquivo = "ita";
                         break;
                     case "756":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_sicoob);
-                        boletosImpressao = RetorarBoletosParaImpressaoSicoob(boletos);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_sicoob);
+                        boletosImpressao = RetornarBoletosParaImpressaoSicoob(boletos);
                         sufixoArquivo = "scb";
                         break;
                     case "133":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_cresol);
-                        boletosImpressao = RetorarBoletosParaImpressaoCresol(boletos);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_cresol);
+                        boletosImpressao = RetornarBoletosParaImpressaoCresol(boletos);
                         sufixoArquivo = "cre";
                         break;
                     case "748":
-                        teste = new MemoryStream(Rec_Boleto.boleto_impressao_sicredi);
-                        boletosImpressao = RetorarBoletosParaImpressaoSicredi(boletos);
+                        layoutRelatorio = new MemoryStream(Rec_Boleto.boleto_impressao_sicredi);
+                        boletosImpressao = RetornarBoletosParaImpressaoSicredi(boletos);
                         sufixoArquivo = "sic";
                         break;
                 }
@@ -102,8 +101,8 @@ namespace BoletoNet.BoletoImpressao
                 // same MV_ImpressaoBoleto fields.
                 if (codBanco == "756")
                 {
-                    teste = new MemoryStream(Rec_Boleto.carne_impressao_sicoob);
-                    boletosImpressao = RetorarBoletosParaImpressaoSicoob(boletos);
+                    layoutRelatorio = new MemoryStream(Rec_Boleto.carne_impressao_sicoob);
+                    boletosImpressao = RetornarBoletosParaImpressaoSicoob(boletos);
                     sufixoArquivo = "scb";
                 }
             }
@@ -111,7 +110,7 @@ namespace BoletoNet.BoletoImpressao
 
             // The stream must be positioned at the start. A fresh MemoryStream over the resource
             // bytes already is.
-            objRelatorio.LocalReport.LoadReportDefinition(teste);
+            objRelatorio.LocalReport.LoadReportDefinition(layoutRelatorio);
             objRelatorio.LocalReport.DataSources.Clear();
             // The name "dts_boleto" must match the dataset name inside every embedded report
             // layout, or rendering fails to bind data.
@@ -173,7 +172,7 @@ namespace BoletoNet.BoletoImpressao
         /// null are skipped, so the result can be shorter than the input. An empty input gives an
         /// empty list.
         /// </summary>
-        public static IList<MV_ImpressaoBoleto> RetorarBoletosParaImpressaoCaixa(List<BoletoBancario> boletos)
+        public static IList<MV_ImpressaoBoleto> RetornarBoletosParaImpressaoCaixa(List<BoletoBancario> boletos)
         {            
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
             MV_ImpressaoBoleto boletoImpressao = null;
@@ -328,7 +327,7 @@ namespace BoletoNet.BoletoImpressao
         /// Builds report rows for the Banco do Brasil layout. Entries with a null Boleto are
         /// skipped.
         /// </summary>
-        public static IList<MV_ImpressaoBoleto> RetorarBoletosParaImpressaoBancoDoBrasil(List<BoletoBancario> boletos)
+        public static IList<MV_ImpressaoBoleto> RetornarBoletosParaImpressaoBancoDoBrasil(List<BoletoBancario> boletos)
         {
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
             MV_ImpressaoBoleto boletoImpressao = null;
@@ -457,7 +456,7 @@ namespace BoletoNet.BoletoImpressao
         /// <summary>
         /// Builds report rows for the Bradesco layout. Entries with a null Boleto are skipped.
         /// </summary>
-        public static IList<MV_ImpressaoBoleto> RetorarBoletosParaImpressaoBradesco(List<BoletoBancario> boletos)
+        public static IList<MV_ImpressaoBoleto> RetornarBoletosParaImpressaoBradesco(List<BoletoBancario> boletos)
         {
 
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
@@ -593,7 +592,7 @@ namespace BoletoNet.BoletoImpressao
         /// from CNPJAgencia, the fields match the Bradesco row, except that the payee address is
         /// not put on the slip.
         /// </summary>
-        public static IList<MV_ImpressaoBoleto> RetorarBoletosParaImpressaoCresol(List<BoletoBancario> boletos)
+        public static IList<MV_ImpressaoBoleto> RetornarBoletosParaImpressaoCresol(List<BoletoBancario> boletos)
         {
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
             MV_ImpressaoBoleto boletoImpressao = null;
@@ -722,7 +721,7 @@ namespace BoletoNet.BoletoImpressao
         /// <summary>
         /// Builds report rows for the Banrisul layout. Entries with a null Boleto are skipped.
         /// </summary>
-        public static IList<MV_ImpressaoBoleto> RetorarBoletosParaImpressaoBanrisul(List<BoletoBancario> boletos)
+        public static IList<MV_ImpressaoBoleto> RetornarBoletosParaImpressaoBanrisul(List<BoletoBancario> boletos)
         {
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
             MV_ImpressaoBoleto boletoImpressao = null;
@@ -997,7 +996,7 @@ namespace BoletoNet.BoletoImpressao
         /// <summary>
         /// Builds report rows for the Itaú layout. Entries with a null Boleto are skipped.
         /// </summary>
-        public static IList<MV_ImpressaoBoleto> RetorarBoletosParaImpressaoItau(List<BoletoBancario> boletos)
+        public static IList<MV_ImpressaoBoleto> RetornarBoletosParaImpressaoItau(List<BoletoBancario> boletos)
         {
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
             MV_ImpressaoBoleto boletoImpressao = null;
@@ -1124,7 +1123,7 @@ namespace BoletoNet.BoletoImpressao
         /// Builds report rows shared by the Sicoob slip and the booklet layout. Entries with a null
         /// Boleto are skipped.
         /// </summary>
-        public static IList<MV_ImpressaoBoleto> RetorarBoletosParaImpressaoSicoob(List<BoletoBancario> boletos)
+        public static IList<MV_ImpressaoBoleto> RetornarBoletosParaImpressaoSicoob(List<BoletoBancario> boletos)
         {
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
             MV_ImpressaoBoleto boletoImpressao = null;
@@ -1253,7 +1252,7 @@ namespace BoletoNet.BoletoImpressao
         /// <summary>
         /// Builds report rows for the Sicredi layout. Entries with a null Boleto are skipped.
         /// </summary>
-        public static IList<MV_ImpressaoBoleto> RetorarBoletosParaImpressaoSicredi(List<BoletoBancario> boletos)
+        public static IList<MV_ImpressaoBoleto> RetornarBoletosParaImpressaoSicredi(List<BoletoBancario> boletos)
         {
             IList<MV_ImpressaoBoleto> boletosImpressao = new List<MV_ImpressaoBoleto>();
             MV_ImpressaoBoleto boletoImpressao = null;
@@ -1388,7 +1387,6 @@ namespace BoletoNet.BoletoImpressao
         public static BoletoBancario RetornaBoletoImpressao(ISession session, Lansazo.Dominio.Entidades.Financeiro.FIN_Boleto boleto)
         {
             BoletoNet.Boleto boletoUtilizar = new BoletoNet.Boleto();
-            BoletoNet.BoletoBancario boletoRetornar = new BoletoBancario();
             BoletoBancario boletosParaImpressao = new BoletoBancario();
             string layout = string.Empty;
 
